@@ -33,6 +33,7 @@ namespace TrackIt.Core.ResourceManagement
         {
             _libraryName = libraryName;
             _cultureInfo = culture;
+            //--The .resx files in Resources/ are compiled under the root namespace, TrackIt.
             _library = new System.Resources.ResourceManager("TrackIt.Resources." + libraryName, typeof(ResourceManager).Assembly);
             Reinitialize();
         }
