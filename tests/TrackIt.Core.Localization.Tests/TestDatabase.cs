@@ -29,6 +29,7 @@ namespace TrackIt.Core.Localization.Tests
                 _command.ExecuteNonQuery();
             }
             AppContext.SetData(DBSession.DatabaseFileSetting, _databaseFile);
+            AppDomain.CurrentDomain.ProcessExit += (sender, e) => { SqliteConnection.ClearAllPools(); File.Delete(_databaseFile); };
         }
     }
 }
