@@ -154,6 +154,7 @@ namespace TrackIt.Core.Localization
                 // An empty object caches blank values for this ID until Reinitialize or Persist
                 // clears it.
                 _metadata = new Metadata();
+                _metadata.Id = metadataId;
             }
 
             return _metadata;

@@ -118,10 +118,10 @@ namespace TrackIt.Core.Localization
                     if (_supportedLanguages == null)
                     {
                         //We use this guard for efficiency.
-                        _supportedLanguages = new LanguageDetailCollection();
+                        // The collection is filled first and assigned only when complete, so no
+                        // thread sees a partly filled list, and a failed load is tried again.
+                        LanguageDetailCollection _languages = new LanguageDetailCollection();
 
-                        // The collection is assigned before it is filled, so a thread passing the
-                        // outer check can see a partly filled list while another is still loading.
                         ConfigurationSection _supportedLanguagesSection = ComponentRootSection.GetSubsection(SupportedLanguagesPath);
                         if (_supportedLanguagesSection != null)
                         {
@@ -137,16 +137,16 @@ namespace TrackIt.Core.Localization
                                     string _localizedName = _languageDetailSection.GetAttributeValue(LanguageDetailsKeyName, LocalizedNameAttributeName);
 
                                     // Int32.Parse throws on a missing or non-numeric translatId,
-                                    // which aborts the load and leaves the shared list partly
-                                    // filled.
+                                    // which aborts the load and leaves the shared list unset.
                                     LanguageDetail _languageDetail = new LanguageDetail(_languageDetailSection.Name,
                                                                                         _localizedName,
                                                                                         _cultureName,
                                                                                         Int32.Parse(_translatId));
-                                    _supportedLanguages.Add(_languageDetail);
+                                    _languages.Add(_languageDetail);
                                 }
                             }
                         }
+                        _supportedLanguages = _languages;
                     }
                 }
             }
@@ -218,16 +218,20 @@ namespace TrackIt.Core.Localization
                     // The byte content is turned into a temporary INI file, edited, and read back
                     // into bytes before the section is stored.
                     INIWrapper _iniFile = INIHandler.ConvertByteArrayToFile(DefaultLanguageConfigFileName, _parentSection.ConfigurationData.Content);
-                    _iniFile.WriteINIValue(DefaultLanguageSectionName, LanguageID, _currentlyConfiguredLanguage.TranslatId.ToString());
+                    try
+                    {
+                        _iniFile.WriteINIValue(DefaultLanguageSectionName, LanguageID, _currentlyConfiguredLanguage.TranslatId.ToString());
 
-                    //--update it to the configuration.
-                    _parentSection.ConfigurationData.Content = INIHandler.ConvertINIFileToByteArray(_iniFile);
+                        //--update it to the configuration.
+                        _parentSection.ConfigurationData.Content = INIHandler.ConvertINIFileToByteArray(_iniFile);
 
-                    // The temporary file is deleted only after SetSection; an exception before
-                    // this point leaves it on disk.
-                    _configuration.SetSection(_configurationLocator, _parentSection);
-                    //Delete the temporary File.
-                    _iniFile.DeleteTemporaryINIFile();
+                        _configuration.SetSection(_configurationLocator, _parentSection);
+                    }
+                    finally
+                    {
+                        //Delete the temporary File, also when an exception was thrown.
+                        _iniFile.DeleteTemporaryINIFile();
+                    }
                 }
             }
 

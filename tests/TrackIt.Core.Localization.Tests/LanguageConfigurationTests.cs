@@ -1,9 +1,13 @@
 namespace TrackIt.Core.Localization.Tests
 {
+    using System;
     using System.IO;
     using System.Linq;
+    using System.Reflection;
     using System.Text;
+    using Microsoft.Data.Sqlite;
     using TrackIt.Core.Configuration;
+    using TrackIt.Core.DataAccess;
     using Xunit;
 
     public class LanguageConfigurationTests
@@ -62,6 +66,23 @@ namespace TrackIt.Core.Localization.Tests
         }
 
         [Fact]
+        public void SupportedLanguagesThatFailedToLoadAreLoadedByTheNextConstruction()
+        {
+            typeof(SystemLanguageConfiguration).GetField("_supportedLanguages", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+            ReplaceInComponentSection("translatId=\"1033\"", "translatId=\"x\"");
+            try
+            {
+                Assert.Throws<FormatException>(() => new SystemLanguageConfiguration());
+            }
+            finally
+            {
+                ReplaceInComponentSection("translatId=\"x\"", "translatId=\"1033\"");
+            }
+
+            Assert.Equal(5, new SystemLanguageConfiguration().SupportedLanguages.Count);
+        }
+
+        [Fact]
         public void TechnicianPreferenceIsSavedForThatTechnicianAlone()
         {
             LocalizationConfigurationManager _manager = Localization.ConfigurationManager;
@@ -94,6 +115,19 @@ namespace TrackIt.Core.Localization.Tests
             }
 
             Assert.Equal("English", Localization.ConfigurationManager.GetTechnicianLanguageConfiguration("carl").LanguagePreference.Name);
+        }
+
+        private static void ReplaceInComponentSection(string oldText, string newText)
+        {
+            using (SqliteConnection _connection = new SqliteConnection("Data Source=" + AppContext.GetData(DBSession.DatabaseFileSetting)))
+            {
+                _connection.Open();
+                SqliteCommand _command = _connection.CreateCommand();
+                _command.CommandText = "UPDATE ConfigurationSection SET Section = replace(Section, $old, $new) WHERE Locator = 'System/TrackIt.Core.Localization'";
+                _command.Parameters.AddWithValue("$old", oldText);
+                _command.Parameters.AddWithValue("$new", newText);
+                Assert.Equal(1, _command.ExecuteNonQuery());
+            }
         }
 
         private static void SetConfigFile(string content)

@@ -44,6 +44,10 @@ namespace TrackIt.Core.Localization.Tests
             Assert.Equal("Help*", _english.GetLocalizedString(2, LocalizerDataType.Help, "Help"));
             Assert.Equal("A|B*", _english.GetPathFilterLocalized(999, "A$B"));
             Assert.Equal("Missing_Key", _english.GetLabelLocalized(90));
+
+            LocalizedMetadata _missing = _english.GetLocalizedMetadata(999);
+            Assert.Equal(999, _missing.Metadata.Id);
+            Assert.Same(_missing, _english.GetLocalizedMetadata(999));
         }
 
         [Fact]
