@@ -52,7 +52,7 @@ namespace TrackIt.Core.Localization
         /// <summary>
         /// Returns a CultureInfo for the culture used to find localized resource strings.
         /// </summary>
-        public System.Globalization.CultureInfo CultureInfo
+        public CultureInfo CultureInfo
         {
             // The culture fixed at construction from the culture name.
             get { return _manager.CultureInfo; }
@@ -105,7 +105,7 @@ namespace TrackIt.Core.Localization
         {
             // CreateSpecificCulture throws on an unknown culture name, so no localizer is cached
             // for it.
-            _manager = new ResourceManager(DefaultResourceLibraryName, System.Globalization.CultureInfo.CreateSpecificCulture(cultureName));
+            _manager = new ResourceManager(DefaultResourceLibraryName, CultureInfo.CreateSpecificCulture(cultureName));
         }
 
         #endregion Constructors
@@ -126,7 +126,7 @@ namespace TrackIt.Core.Localization
             try
             {
                 // Opened without credentials.
-                using (MetadataService _instance = MetadataFactory.GetInstance((SecurityCredentials)null))
+                using (MetadataService _instance = MetadataFactory.GetInstance(null))
                 {
                     _metadata = _instance.GetMetadata(metadataId);
                 }
@@ -704,7 +704,7 @@ namespace TrackIt.Core.Localization
         public Metadata GetMetadataFromDatabase(DBSession dbSession, int metadataId)
         {
             // Opened without credentials; the caller's session supplies database access.
-            using (MetadataService metadataService = MetadataFactory.GetInstance((SecurityCredentials)null))
+            using (MetadataService metadataService = MetadataFactory.GetInstance(null))
             {
                 return metadataService.GetMetadataFromDatabase(dbSession, metadataId);
             }
@@ -717,7 +717,7 @@ namespace TrackIt.Core.Localization
         /// <returns></returns>
         public bool IsValidMetadataId(int metadataId)
         {
-            using (MetadataService metadataDataIF = MetadataFactory.GetInstance((SecurityCredentials)null))
+            using (MetadataService metadataDataIF = MetadataFactory.GetInstance(null))
             {
                 return metadataDataIF.IsValidMetadataId(metadataId);
             }

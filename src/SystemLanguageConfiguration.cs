@@ -94,7 +94,7 @@ namespace TrackIt.Core.Localization
         /// Creates a new instance of the <c>SystemLanguageConfiguration</c> class.
         /// </summary>
         public SystemLanguageConfiguration()
-            : base(typeof(TrackIt.Core.Localization.Localization).Namespace)
+            : base(typeof(Localization).Namespace)
         {
             // Runs in the constructor, so a malformed translatId in configuration makes every
             // construction throw.
