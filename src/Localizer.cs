@@ -717,9 +717,9 @@ namespace TrackIt.Core.Localization
         /// <returns></returns>
         public bool IsValidMetadataId(int metadataId)
         {
-            using (MetadataService metadataDataIF = MetadataFactory.GetInstance(null))
+            using (MetadataService metadataService = MetadataFactory.GetInstance(null))
             {
-                return metadataDataIF.IsValidMetadataId(metadataId);
+                return metadataService.IsValidMetadataId(metadataId);
             }
         }
 
@@ -777,9 +777,9 @@ namespace TrackIt.Core.Localization
             }
 
             // Uses the session's credentials, unlike the reads above, which use none.
-            using (MetadataService _metadata = MetadataFactory.GetInstance(dbSession.Credentials))
+            using (MetadataService _metadataService = MetadataFactory.GetInstance(dbSession.Credentials))
             {
-                _metadata.Persist(dbSession, localizedMetadata.Metadata);
+                _metadataService.Persist(dbSession, localizedMetadata.Metadata);
             }
         }
 
