@@ -186,7 +186,7 @@ namespace TrackIt.Core.Localization
             // Each resource key below is looked up in the resource library; a missing translation
             // falls back to the raw key and is logged, and an empty key leaves the property as
             // String.Empty.
-            if (ValueUtility.IsNotEmptyOrNullString(_resourceKey) && ValueUtility.IsNotEmptyOrNullString(_resourceKey))
+            if (ValueUtility.IsNotEmptyOrNullString(_resourceKey))
             {
                 //--Get the value
                 _localizedValue = GetResourceString(_resourceKey);
