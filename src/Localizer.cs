@@ -138,7 +138,6 @@ namespace TrackIt.Core.Localization
             }
             catch (Exception ex)
             {
-                //If security exceptions put the type directly sucks
                 string _exceptionFullName = ex.GetType().FullName;
                 // Any exception whose type name contains "Security" is rethrown rather than
                 // tolerated.
@@ -175,10 +174,8 @@ namespace TrackIt.Core.Localization
             LocalizedMetadata _localizedMetadata = new LocalizedMetadata();
             _localizedMetadata.Metadata = metadataObject;
 
-            //--Temporary value retrieved from a resource library. Temporary
-            //--For which localized metadata property and resource type is undefined, it will be
-            // set in the last if statement.
-            // So DON'T USE outside of While this Method.
+            //--Value retrieved from the resource library for each key below; it is set again in
+            //--each if statement, so don't use it outside of them.
             String _localizedValue = String.Empty;
 
             //--Accessible Name
@@ -573,7 +570,6 @@ namespace TrackIt.Core.Localization
             }
             catch (Exception anyException)
             {
-                //If security exceptions put the type directly sucks
                 string _exceptionFullName = anyException.GetType().FullName;
                 // The exception type name is tested for "Security" so that such exceptions
                 // propagate even when not framework types.

@@ -157,7 +157,7 @@ namespace TrackIt.Core.Localization
         }
 
         /// <summary>
-        /// Determines whether the translatId input is supported by this issue
+        /// Determines whether the translatId input is supported by the system
         /// </summary>
         /// <param name="translatId">the input to check</param>
         /// <returns>True- supported. False- Not supported.</returns>
